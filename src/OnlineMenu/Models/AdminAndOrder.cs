@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace OnlineMenu.Models
+{
+    public class AdminAndOrder : IAdminAndOrder
+    {
+        private OrderEntites ent = new OrderEntites();
+        public void submitOrder(Order obj)
+        {
+            obj.status = 0;
+            ent.Orders.Add(obj);
+            ent.SaveChanges();
+        }
+
+         public int login(user adm)
+        {
+            var adminList = ent.users.Where(x => x.name == adm.name && x.password == adm.password).Select(x => x);
+            return adminList.Count();
+        }
+
+
+         public List<Item> itemsList()
+         {
+             
+             return ent.Items.ToList();
+             
+         }
+
+         public List<Order> orderList()
+         {
+             List<Order> list = new List<Order>();
+             var ordersItems = ent.Orders.Where(x=>x.status==0);
+             foreach (var item in ordersItems)
+             {
+                 list.Add(item);
+             }
+             if (list.Count() == 0)
+             {
+                 return null;
+             }
+             else
+             {
+                 return list;
+             }             
+         }
+
+         public int saveNewItem(Item obj)
+         {
+             ent.Items.Add(obj);
+             ent.SaveChanges();
+             var items = ent.Items.ToList();
+             int c=items.Last().Id;
+             return (c);
+         }
+
+         public void orderApproves(int id)
+         {
+             var o = ent.Orders.First(x => x.Id == id);
+             o.status = 1;
+             ent.Entry(o).State = System.Data.EntityState.Modified;
+             ent.SaveChanges();
+         }
+         public void orderCancel(int id)
+         {
+             var o = ent.Orders.First(x => x.Id == id);
+             o.status = 2;
+             ent.Entry(o).State = System.Data.EntityState.Modified;
+             ent.SaveChanges();             
+         }
+
+         public List<Order> approvedOrderList()
+         {
+             List<Order> list = new List<Order>();
+             var ordersItems = ent.Orders.Where(x => x.status == 1);
+             foreach (var item in ordersItems)
+             {
+                 list.Add(item);
+             }
+             return list;
+         }
+
+         public int CustomerSignUp(user obj)
+         {
+             var uObj = ent.users.Where(x=>x.name==obj.name);
+             if (uObj.Count() == 0)
+             {
+
+                 ent.users.Add(obj);
+                 ent.SaveChanges();
+                 return 1;
+             }
+             else
+             {
+                 return 0;
+             }            
+         }
+
+
+         public int CustomerExists(string name)
+         {
+             var uObj = ent.users.Where(x => x.name == name);
+             if (uObj.Count() == 0)
+             {
+                 return 1;
+             }
+             else
+             {
+                 return 0;
+             }
+         }
+
+         public List<Item> imgViewer(int imgId)
+         {
+             List<Item> list = new List<Item>();
+             var items = ent.Items.Where(x => x.Id == imgId).Select(x => x);
+             foreach (var item in items)
+             {
+                 list.Add(item);
+             }
+             if (list.Count() == 0)
+             {
+                 return null;
+             }
+             else
+             {
+                 return list;
+             }
+         }
+         #region
+         public void addOrderItem(string[] list)
+         {
+             var orders = ent.Orders.ToList();
+             int orderId = orders.Last().Id;
+
+             var items = ent.Items.ToList();
+             int i = 0;
+             foreach (var item in list)
+             {
+                 if (int.Parse(item) != 0)
+                 {
+                     OrderItem oitem = new OrderItem();
+                     
+                     oitem.OrderId = orderId;
+                     oitem.ItemId = items[i].Id;
+                     oitem.Quantity = int.Parse(item);
+                     ent.OrderItems.Add(oitem);
+
+                 }
+                 i++;
+             }
+             ent.SaveChanges();
+         }
+         #endregion
+         public List<Item> searchItem(string item_name)
+         {
+             List<Item> list=new List<Item>();
+                             
+             var items=ent.Items.Where(x=>x.name.Contains(item_name) || x.desc.Contains(item_name)).Select(x => x);
+             foreach (var item in items)
+             {
+                 list.Add(item);
+             }
+             if(list.Count<1)
+	     {
+		return null;
+	     }
+             return list;
+         }
+
+    }
+}
