@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.EntityFrameworkCore;
 
 namespace OnlineMenu.Models
 {
@@ -59,14 +60,14 @@ namespace OnlineMenu.Models
          {
              var o = ent.Orders.First(x => x.Id == id);
              o.status = 1;
-             ent.Entry(o).State = System.Data.EntityState.Modified;
+             ent.Entry(o).State = EntityState.Modified;
              ent.SaveChanges();
          }
          public void orderCancel(int id)
          {
              var o = ent.Orders.First(x => x.Id == id);
              o.status = 2;
-             ent.Entry(o).State = System.Data.EntityState.Modified;
+             ent.Entry(o).State = EntityState.Modified;
              ent.SaveChanges();             
          }
 

@@ -1,0 +1,1 @@
+<%@ Application Inherits="OnlineMenu.MvcApplication" Language="C#" %>
