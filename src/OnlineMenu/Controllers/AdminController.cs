@@ -69,7 +69,7 @@ namespace OnlineMenu.Controllers
             {
                 System.Web.HttpPostedFileBase file = Request.Files[i]; //Uploaded file
 
-                file.SaveAs(Server.MapPath("~\\Content\\UploadedImg\\img_" +id +"_"+ i + System.IO.Path.GetExtension(file.FileName)));
+                file.SaveAs(Server.MapPath("~/Content/UploadedImg/img_" +id +"_"+ i + System.IO.Path.GetExtension(file.FileName)));
 
             }
 

@@ -32,7 +32,7 @@ namespace OnlineMenu.Models
          public List<Order> orderList()
          {
              List<Order> list = new List<Order>();
-             var ordersItems = ent.Orders.Where(x=>x.status==0);
+             var ordersItems = ent.Orders.Include(x => x.OrderItems).ThenInclude(x => x.Item).Where(x=>x.status==0);
              foreach (var item in ordersItems)
              {
                  list.Add(item);
@@ -74,7 +74,7 @@ namespace OnlineMenu.Models
          public List<Order> approvedOrderList()
          {
              List<Order> list = new List<Order>();
-             var ordersItems = ent.Orders.Where(x => x.status == 1);
+             var ordersItems = ent.Orders.Include(x => x.OrderItems).ThenInclude(x => x.Item).Where(x => x.status == 1);
              foreach (var item in ordersItems)
              {
                  list.Add(item);
