@@ -4,9 +4,10 @@
 set -e
 cd "$(dirname "$0")"
 app=$PWD/src/OnlineMenu
-if ! command -v fastcgi-mono-server4 nginx mcs psql >/dev/null; then
+packages="mono-complete mono-fastcgi-server4 nginx-light postgresql"
+if ! dpkg -s $packages >/dev/null 2>&1; then
     apt-get update
-    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete mono-fastcgi-server4 nginx-light postgresql
+    DEBIAN_FRONTEND=noninteractive apt-get install -y $packages
 fi
 dotnet build src/OnlineMenu
 service postgresql start

@@ -52,14 +52,6 @@ public class SiteTests
     }
 
     [Fact]
-    public async Task StartPageShowsTheLayout()
-    {
-        var page = await Client().GetStringAsync("/");
-        Assert.Contains("href=\"/Home/Menu\"", page);
-        Assert.Contains("action=\"/Home/SearchItem\"", page);
-    }
-
-    [Fact]
     public async Task SignUpChecksItsFields()
     {
         var (path, page) = await SignUp(Client(), "signup1");
@@ -167,11 +159,14 @@ public class SiteTests
     }
 
     [Fact]
-    public async Task PlainPagesOpen()
+    public async Task PlainPagesOpenWithTheLayout()
     {
-        foreach (var url in new[] { "/Home/About", "/Home/ContactUs", "/Home/fancyBox" })
+        foreach (var url in new[] { "/", "/Home/About", "/Home/ContactUs", "/Home/fancyBox" })
         {
-            Assert.Contains("<h2>", await Client().GetStringAsync(url));
+            var page = await Client().GetStringAsync(url);
+            Assert.Contains("<h2>", page);
+            Assert.Contains("href=\"/Home/Menu\"", page);
+            Assert.Contains("action=\"/Home/SearchItem\"", page);
         }
     }
 }
