@@ -105,6 +105,9 @@ public class SiteTests
         {
             Assert.Equal("/Home/Login", await PathOf(Client(), url));
         }
+        var guest = Client();
+        Assert.Equal("/Home/Login", (await Post(guest, "/Admin/SaveItem", "name", "Dish4 Pie", "price", "9", "desc", "apple")).Path);
+        Assert.DoesNotContain("Dish4 Pie", await guest.GetStringAsync("/Home/Menu"));
     }
 
     [Fact]
@@ -150,7 +153,10 @@ public class SiteTests
         var admin = await Admin();
         await AddDish(admin, "Dish7 Rice", "white");
         await AddDish(admin, "Dish7 Tea", "green");
-        await admin.GetAsync("/Admin/Approved/" + await OrderTea(admin, "Order7a"));
+        int id = await OrderTea(admin, "Order7a");
+        await Client().GetAsync("/Admin/Approved/" + id);
+        Assert.Contains("Order7a", await admin.GetStringAsync("/Admin"));
+        await admin.GetAsync("/Admin/Approved/" + id);
         Assert.DoesNotContain("Order7a", await admin.GetStringAsync("/Admin"));
         Assert.Matches("Order7a.*Dish7 Tea x 3", Regex.Replace(await admin.GetStringAsync("/Admin/OrderDetails"), "\\s+", " "));
         await admin.GetAsync("/Admin/Cancel/" + await OrderTea(admin, "Order7b"));

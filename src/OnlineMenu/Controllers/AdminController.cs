@@ -64,6 +64,10 @@ namespace OnlineMenu.Controllers
 
         public ActionResult SaveItem(Item obj)
         {
+            if ((string)Session["user"] != "admin")
+            {
+                return RedirectToAction("Login", "Home");
+            }
             int id = Iobj.saveNewItem(obj);
             for (int i = 0; i < Request.Files.Count; i++)
             {
@@ -78,12 +82,14 @@ namespace OnlineMenu.Controllers
 
         public ActionResult Approved(int id)
         {
-            Iobj.orderApproves(id);
+            if ((string)Session["user"] == "admin")
+                Iobj.orderApproves(id);
             return RedirectToAction("index");
         }
         public ActionResult Cancel(int id)
         {
-            Iobj.orderCancel(id);
+            if ((string)Session["user"] == "admin")
+                Iobj.orderCancel(id);
             return RedirectToAction("index");
         }
     }
