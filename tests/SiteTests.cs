@@ -45,7 +45,7 @@ public class SiteTests
     static async Task<int> AddDish(HttpClient admin, string name, string desc)
     {
         var form = new MultipartFormDataContent { { new StringContent(name), "name" }, { new StringContent("9"), "price" }, { new StringContent(desc), "desc" },
-            { new ByteArrayContent(new byte[] { 71, 73, 70 }), "pictures", "dish.gif" } };
+            { new ByteArrayContent(new byte[] { 71, 73, 70 }), "pictures", "dish.gif" }, { new StringContent("notes"), "pictures", "dish.txt" } };
         await admin.PostAsync("/Admin/SaveItem", form);
         var menu = await Client().GetStringAsync("/Home/Menu");
         return int.Parse(Regex.Matches(menu, "ImageView\\?Id=(\\d+)\">" + name + "<").Last().Groups[1].Value);
@@ -118,6 +118,7 @@ public class SiteTests
         var page = await Client().GetStringAsync("/Home/ImageView?Id=" + id);
         Assert.Contains("<h2>Dish5 Soup</h2>", page);
         Assert.Contains(picture, page);
+        Assert.DoesNotContain("_1.txt", page);
         Assert.Equal(new byte[] { 71, 73, 70 }, await Client().GetByteArrayAsync(picture));
         Assert.Contains(picture, await Client().GetStringAsync("/Home/Gallery1"));
     }

@@ -72,8 +72,9 @@ namespace OnlineMenu.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 System.Web.HttpPostedFileBase file = Request.Files[i]; //Uploaded file
-
-                file.SaveAs(Server.MapPath("~/Content/UploadedImg/img_" +id +"_"+ i + System.IO.Path.GetExtension(file.FileName)));
+                string ext = System.IO.Path.GetExtension(file.FileName);
+                if (Array.IndexOf(new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }, ext.ToLower()) >= 0)
+                    file.SaveAs(Server.MapPath("~/Content/UploadedImg/img_" +id +"_"+ i + ext));
 
             }
 
