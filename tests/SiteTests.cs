@@ -63,6 +63,11 @@ public class SiteTests
         (_, page) = await Post(Client(), "/Home/CustomerSignUp", "name", "", "email", "", "password", "", "contact", "");
         Assert.Contains("*Username is Required", page);
         Assert.Contains("Contact No. is Required", page);
+        var psql = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("psql",
+            "postgresql://onlinemenu:onlinemenu@127.0.0.1/onlinemenu -tAc \"select password from users where name='signup1'\"") { RedirectStandardOutput = true });
+        var stored = psql.StandardOutput.ReadToEnd().Trim();
+        Assert.NotEqual("", stored);
+        Assert.NotEqual("pw", stored);
     }
 
     [Fact]

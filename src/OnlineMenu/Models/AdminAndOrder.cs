@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using Microsoft.EntityFrameworkCore;
 
 namespace OnlineMenu.Models
@@ -17,7 +18,7 @@ namespace OnlineMenu.Models
 
          public int login(user adm)
         {
-            var adminList = ent.users.Where(x => x.name == adm.name && x.password == adm.password).Select(x => x);
+            var adminList = ent.users.Where(x => x.name == adm.name).ToList().Where(x => adm.password != null && x.password == Hash(adm.password, x.password)).Select(x => x);
             return adminList.Count();
         }
 
@@ -87,7 +88,7 @@ namespace OnlineMenu.Models
              var uObj = ent.users.Where(x=>x.name==obj.name);
              if (uObj.Count() == 0)
              {
-
+                 obj.password = Hash(obj.password, null);
                  ent.users.Add(obj);
                  ent.SaveChanges();
                  return 1;
@@ -154,6 +155,17 @@ namespace OnlineMenu.Models
              ent.SaveChanges();
          }
          #endregion
+         // A salted PBKDF2 hash, "salt:hash" in base64; the salt is taken from stored, or made new when stored is null.
+         static string Hash(string password, string stored)
+         {
+             byte[] salt = new byte[16];
+             if (stored == null)
+                 RandomNumberGenerator.Create().GetBytes(salt);
+             else
+                 salt = Convert.FromBase64String(stored.Split(':')[0]);
+             return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(new Rfc2898DeriveBytes(password, salt, 10000).GetBytes(32));
+         }
+
          public List<Item> searchItem(string item_name)
          {
              List<Item> list=new List<Item>();
