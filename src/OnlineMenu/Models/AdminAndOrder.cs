@@ -52,7 +52,7 @@ namespace OnlineMenu.Models
          {
              ent.Items.Add(obj);
              ent.SaveChanges();
-             var items = ent.Items.ToList();
+             var items = ent.Items.Local.ToList(); // the item added through this context
              int c=items.Last().Id;
              return (c);
          }
@@ -133,7 +133,7 @@ namespace OnlineMenu.Models
          #region
          public void addOrderItem(string[] list)
          {
-             var orders = ent.Orders.ToList();
+             var orders = ent.Orders.Local.ToList(); // the order submitted through this context
              int orderId = orders.Last().Id;
 
              var items = ent.Items.ToList();
