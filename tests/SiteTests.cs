@@ -168,6 +168,7 @@ public class SiteTests
         await admin.GetAsync("/Admin/Cancel/" + await OrderTea(admin, "Order7b"));
         Assert.DoesNotContain("Order7b", await admin.GetStringAsync("/Admin"));
         Assert.DoesNotContain("Order7b", await admin.GetStringAsync("/Admin/OrderDetails"));
+        // Orders sent together each keep their own items.
         await Task.WhenAll(Enumerable.Range(0, 16).Select(i => OrderTea(admin, "Order7c" + i)));
     }
 
