@@ -139,7 +139,7 @@ namespace OnlineMenu.Controllers
             string name = Request["UserName"];
             if (name.Length > 0)
             {
-                name_check = Iobj.CustomerExists(name);
+                name_check = Iobj.CustomerNameFree(name);
             }
 
             if (name_check == 1)
@@ -158,7 +158,7 @@ namespace OnlineMenu.Controllers
             bool status;
             int name_check = 0;
             string name = Request["UserName"];
-            name_check = Iobj.CustomerExists(name);
+            name_check = Iobj.CustomerNameFree(name);
 
             if (name_check==0 && name.Length>0)
             {

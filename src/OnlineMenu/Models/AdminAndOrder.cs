@@ -100,7 +100,7 @@ namespace OnlineMenu.Models
          }
 
 
-         public int CustomerExists(string name)
+         public int CustomerNameFree(string name)
          {
              var uObj = ent.users.Where(x => x.name == name);
              if (uObj.Count() == 0)

@@ -13,7 +13,7 @@ namespace OnlineMenu.Models
         void orderCancel(int id);
         List<Order> approvedOrderList();
         int CustomerSignUp(user obj);
-        int CustomerExists(string name);
+        int CustomerNameFree(string name);
         List<Item> imgViewer(int imgId);
         void addOrderItem(string[] list);
         List<Item> searchItem(string item_name);        
