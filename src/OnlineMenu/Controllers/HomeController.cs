@@ -180,22 +180,15 @@ namespace OnlineMenu.Controllers
        
         public ActionResult ImageView(Item it)
         {
-            Item it1 = new Item();
             if (it != null)
             {                
                 id = it.Id;
             }            
            List<Item> img = Iobj.imgViewer(id);             
                       
-           if (img != null)
-           {
-               it1 = img[0];
-           }
-
-
 	       if (img != null)
            {
-               Session["item"] = it1;
+               Session["item"] = img[0];
            }
  
             

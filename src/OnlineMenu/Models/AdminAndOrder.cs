@@ -18,7 +18,7 @@ namespace OnlineMenu.Models
 
          public int login(user adm)
         {
-            var adminList = ent.users.Where(x => x.name == adm.name).ToList().Where(x => adm.password != null && x.password == Hash(adm.password, x.password)).Select(x => x);
+            var adminList = ent.users.Where(x => x.name == adm.name).ToList().Where(x => adm.password != null && x.password == Hash(adm.password, x.password));
             return adminList.Count();
         }
 
@@ -53,8 +53,7 @@ namespace OnlineMenu.Models
              ent.Items.Add(obj);
              ent.SaveChanges();
              var items = ent.Items.Local.ToList(); // the item added through this context
-             int c=items.Last().Id;
-             return (c);
+             return items.Last().Id;
          }
 
          public void orderApproves(int id)
@@ -116,7 +115,7 @@ namespace OnlineMenu.Models
          public List<Item> imgViewer(int imgId)
          {
              List<Item> list = new List<Item>();
-             var items = ent.Items.Where(x => x.Id == imgId).Select(x => x);
+             var items = ent.Items.Where(x => x.Id == imgId);
              foreach (var item in items)
              {
                  list.Add(item);
@@ -170,7 +169,7 @@ namespace OnlineMenu.Models
          {
              List<Item> list=new List<Item>();
                              
-             var items=ent.Items.Where(x=>x.name.Contains(item_name) || x.desc.Contains(item_name)).Select(x => x);
+             var items=ent.Items.Where(x=>x.name.Contains(item_name) || x.desc.Contains(item_name));
              foreach (var item in items)
              {
                  list.Add(item);
